@@ -55,7 +55,7 @@ public class FuzzyIA
             result = 1.0f;
         else if ((x > x0) && (x < x1))
             result = x / (x1 - x0) - x0 / (x1 - x0);
-        else
+        else if (x < x2)
             result = -x / (x2 - x1) + x2 / (x2 - x1);
 
         return result;

@@ -3,12 +3,12 @@ using UnityEngine;
 public class Lines : MonoBehaviour {
 	
 	private LineRenderer lineRenderer;
-	private GridPlayer playerScript;
+	private GridPlayer2D playerScript;
 
 	// Use this for initialization
 	void Start () {
 		lineRenderer = gameObject.GetComponent<LineRenderer> ();
-		playerScript = GameObject.FindGameObjectWithTag ("Player").GetComponent<GridPlayer> ();
+		playerScript = GameObject.FindGameObjectWithTag ("Player").GetComponent<GridPlayer2D> ();
 	}
 
 	// Update is called once per frame

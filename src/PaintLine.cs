@@ -1,5 +1,4 @@
 using Nito;
-using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using UnityEngine.UI;
 

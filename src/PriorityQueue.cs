@@ -42,6 +42,8 @@ public class PriorityQueue<P, V>
     {
         LinkedList<V> values = list[oldPriority];
         values.Remove(value);
+        if(values.Count==0)
+            list.Remove(oldPriority);
         Enqueue(value,newPriority);
     }
 

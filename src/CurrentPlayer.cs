@@ -1,0 +1,5 @@
+public enum CurrentPlayer
+{
+	Player1,
+	Player2
+};

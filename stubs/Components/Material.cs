@@ -1,0 +1,30 @@
+// Stand-in for Unity's Material and Shader: a material keeps its shader, render queue and the named properties set on it; Shader.Find gives a blank shader of that name.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class Shader : Object {
+		public static Shader Find(string name) => new Shader { name = name };
+	}
+
+	public class Material : Object {
+		public Shader shader;
+		public int renderQueue = 2000;
+		Dictionary<string, object> values = new Dictionary<string, object>();
+		internal Renderer owner;
+
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; values = new Dictionary<string, object>(source.values); name = source.name; }
+
+		T Get<T>(string n, T otherwise) => values.TryGetValue(n, out object v) ? (T)v : otherwise;
+		public Color color { get => Get("_Color", Color.white); set => values["_Color"] = value; }
+		public Texture mainTexture { get => GetTexture("_MainTex"); set => values["_MainTex"] = value; }
+		public void SetFloat(string name, float value) => values[name] = value;
+		public float GetFloat(string name) => Get(name, 0f);
+		public void SetColor(string name, Color value) => values[name] = value;
+		public Color GetColor(string name) => Get(name, default(Color));
+		public void SetVector(string name, Vector4 value) => values[name] = value;
+		public Vector4 GetVector(string name) => Get(name, default(Vector4));
+		public void SetTexture(string name, Texture value) => values[name] = value;
+		public Texture GetTexture(string name) => Get<Texture>(name, null);
+	}
+}

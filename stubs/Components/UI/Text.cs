@@ -1,0 +1,6 @@
+// Stand-in for Unity's UI Text: keeps its text.
+namespace UnityEngine.UI {
+	public class Text : Graphic {
+		public string text = "";
+	}
+}

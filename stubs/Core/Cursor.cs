@@ -1,0 +1,6 @@
+// Stand-in for Unity's Cursor: whether the mouse cursor is shown.
+namespace UnityEngine {
+	public static class Cursor {
+		public static bool visible { get; set; } = true;
+	}
+}
