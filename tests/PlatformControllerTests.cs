@@ -46,7 +46,7 @@ public class PlatformControllerTests {
 	public void FallsOntoLevelJumpsUpThroughAOneWayPlatformAndLandsOnIt_AHeldJumpJumpsOnce () {
 		Host.NewScene();
 		Solid("level", -200, -16, 400, 16);
-		Solid("OneWayPlatform", -50, 20, 100, 8);
+		Solid("OneWayPlatform", -50, 30, 100, 8);
 		var pc = Player(0, 12);
 		int jumps = 0, landings = 0;
 		pc.OnJumpAction += () => jumps++;
@@ -60,12 +60,12 @@ public class PlatformControllerTests {
 		Assert.Equal(1, jumps);
 		Assert.True(pc.OnJump);
 		Host.Frame(60);
-		Assert.Equal(28f, Y(pc));
+		Assert.Equal(38f, Y(pc));
 		Assert.True(pc.OnGround);
 		Assert.Equal(2, landings);
 		Host.Frame(60);
 		Assert.Equal(1, jumps);
-		Assert.Equal(28f, Y(pc));
+		Assert.Equal(38f, Y(pc));
 		Host.Release(J);
 		Host.Frame(2);
 		Host.Press(J);
