@@ -111,6 +111,7 @@ public class CameraPlayerTargetPhysics : MonoBehaviour {
 
 
 		Vector3 movimiento = Vector3.zero;
+		destino += camInfluence * camInfluenceFactor;
 
         // Each step is capped at smooth * deltaTime and never overshoots: at 15 and 60 fps, that
         // is at most 0.25 units per frame.

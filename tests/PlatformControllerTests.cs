@@ -122,6 +122,7 @@ public class PlatformControllerTests {
 	[Fact]
 	public void SwimmingMovesWithUpAndDownWithoutGravityOrJump () {
 		Host.NewScene();
+		Solid("level", -200, 44, 400, 16);
 		var pc = Player(0, 100);
 		pc.isTopDown = true;
 		pc.useGravity = false;
@@ -133,14 +134,13 @@ public class PlatformControllerTests {
 		Host.Frame(20);
 		Assert.True(Y(pc) > 100);
 		Host.Release(U);
-		Host.Frame(20);
-		float y = Y(pc);
+		Host.Press(D);
+		Host.Frame(60);
+		Assert.Equal(60f, Y(pc));
+		Host.Release(D);
 		Host.Press(J);
 		Host.Frame(20);
-		Assert.Equal(y, Y(pc));
-		Host.Press(D);
-		Host.Frame(20);
-		Assert.True(Y(pc) < y);
+		Assert.Equal(60f, Y(pc));
 	}
 
 	// Walks right off a ledge at x = 0, then presses Jump after `wait` more frames.
