@@ -24,8 +24,8 @@ public class EnemyLife : MonoBehaviour {
 	}
 
 	void Update () {
-		// A hitbox switched off since then may hit again on its next activation.
-		acertos.RemoveAll (h => h == null || h.type != "PlayerAttackHitbox");
+		// A hitbox switched off (or recycled to its pool) since then may hit again on its next activation.
+		acertos.RemoveAll (h => h == null || h.type != "PlayerAttackHitbox" || !h.isActiveAndEnabled);
 
 		DPEntity hit = dpe.Collide ("PlayerAttackHitbox", dpe.x, dpe.y);
 		if (hit != null && !acertos.Contains (hit)) {
