@@ -19,15 +19,15 @@ public class PlatformController : MonoBehaviour {
 	public event PlatformDirEvent OnSliding;
 	public event PlatformDirEvent OnWallJumpAction;
 
-	public float WalkSpeed = 3;
-	public float Acceleration = 0.5f;
-	public float Gravity = 0.5f;
-	public float MaxFallSpeed = 8;
-	public float JumpSpeed = 7;
-	public float SlideSpeed = 1;
-	public float WallJumpSpeedX = 4;
-	public float WallJumpTime = 0.15f;
-	public float JumpTolerance = 0.1f;
+	float WalkSpeed = 3;
+	float Acceleration = 0.5f;
+	float Gravity = 0.5f;
+	float MaxFallSpeed = 8;
+	float JumpSpeed = 7;
+	float SlideSpeed = 1;
+	float WallJumpSpeedX = 4;
+	float WallJumpTime = 0.15f;
+	float JumpTolerance = 0.1f;
 
 	public Vector2 Velocity;
 	public float VelocityY {
@@ -75,7 +75,6 @@ public class PlatformController : MonoBehaviour {
 	/// Pushes the player (to the left or right) and ignores input for duration seconds.
 	/// </summary>
 	public void DoKnockback (bool toLeft, float duration, float speedX, float speedY) {
-		knockbackTime = duration;
 		knockbackTimer = duration;
 		Velocity = new Vector2(toLeft ? -speedX : speedX, speedY);
 	}

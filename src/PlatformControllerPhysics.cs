@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 [RequireComponent(typeof(Rigidbody2D))]
 public class PlatformControllerPhysics : MonoBehaviour {
-	public float Speed = 5;
-	public float JumpSpeed = 8;
+	float Speed = 5;
+	float JumpSpeed = 8;
 	public int FACING_DIR = 1;
 	public bool OnGround;
 

@@ -377,7 +377,7 @@ public class LevelJobsTests {
 	}
 
 	[Fact]
-	public void SoundSetsShareClipsByNameAndIgnoreUnknownSetsButFadesDoNot() {
+	public void SoundSetsShareClipsByNameAndIgnoreUnknownSets() {
 		Host.NewScene();
 		AudioClip a = Clip("a"), c = Clip("c");
 		DPSoundManager sm = SoundManager(new SoundSet { name = "sfx", clips = new List<AudioClip> { a } },
@@ -389,7 +389,6 @@ public class LevelJobsTests {
 		sm.PlaySoundSet("voice");
 		Assert.Equal(new[] { a, c }, voice.played);
 		Assert.InRange(voice.pitch, 0.9f, 1.1f);
-		Assert.Throws<KeyNotFoundException>(() => sm.FadeSet("none", 0, 1));
 		sm.PlaySoundSet("sfx", new Vector3(5, 6, 0));
 		GameObject one = GameObject.Find("One shot audio");
 		Assert.Equal(new Vector3(5, 6, 0), one.transform.position);

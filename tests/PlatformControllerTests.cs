@@ -189,7 +189,7 @@ public class PlatformControllerTests {
 		Host.Frame(30);
 		Assert.True(slides > 20);
 		Assert.Equal(1, slideDir);
-		Assert.Equal(-pc.SlideSpeed, pc.Velocity.y);
+		Assert.Equal(-1f, pc.Velocity.y);
 		Assert.Equal(0, wallJumps);
 		Host.Press(J);
 		Host.Frame(3);

@@ -135,6 +135,7 @@ public class PlayerJobsTests {
 	[Fact]
 	public void UseShootsAPooledBulletThatFliesAndIsRecycled() {
 		Host.NewScene();
+		Random.InitState(1);
 		PlatformController pc = Landed();
 		PlayerShoot shoot = pc.GetComponent<PlayerShoot>();
 		FaceLeft();

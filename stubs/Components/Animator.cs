@@ -11,15 +11,7 @@ namespace UnityEngine {
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => currentState = stateName;
 		public void SetTrigger(string name) { triggers = triggers.Add(name); lastTrigger = name; }
-		public void ResetTrigger(string name) => triggers = triggers.Remove(name);
 		public bool WasTriggered(string name) => triggers.Contains(name);
-
-		T Get<T>(string name) => parameters.TryGetValue(name, out object v) ? (T)v : default;
-		public void SetBool(string name, bool value) => parameters = parameters.SetItem(name, value);
-		public bool GetBool(string name) => Get<bool>(name);
 		public void SetInteger(string name, int value) => parameters = parameters.SetItem(name, value);
-		public int GetInteger(string name) => Get<int>(name);
-		public void SetFloat(string name, float value) => parameters = parameters.SetItem(name, value);
-		public float GetFloat(string name) => Get<float>(name);
 	}
 }

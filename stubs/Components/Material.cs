@@ -21,10 +21,6 @@ namespace UnityEngine {
 		public void SetFloat(string name, float value) => values[name] = value;
 		public float GetFloat(string name) => Get(name, 0f);
 		public void SetColor(string name, Color value) => values[name] = value;
-		public Color GetColor(string name) => Get(name, default(Color));
-		public void SetVector(string name, Vector4 value) => values[name] = value;
-		public Vector4 GetVector(string name) => Get(name, default(Vector4));
-		public void SetTexture(string name, Texture value) => values[name] = value;
 		public Texture GetTexture(string name) => Get<Texture>(name, null);
 	}
 }

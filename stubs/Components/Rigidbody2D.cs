@@ -1,7 +1,5 @@
-// Stand-in for Unity's Rigidbody2D, ForceMode2D and Physics2D.gravity: each fixed step integrates forces and gravity into velocity and moves the transform (no contacts).
+// Stand-in for Unity's Rigidbody2D and Physics2D.gravity: each fixed step integrates forces and gravity into velocity and moves the transform (no contacts).
 namespace UnityEngine {
-	public enum ForceMode2D { Force, Impulse }
-
 	public class Physics2D {
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 	}
@@ -11,10 +9,7 @@ namespace UnityEngine {
 		public float mass = 1f, gravityScale = 1f;
 		Vector2 force;
 
-		public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) {
-			if (mode == ForceMode2D.Impulse) velocity += f / mass;
-			else force += f;
-		}
+		public void AddForce(Vector2 f) => force += f;
 
 		internal override void EngineFixedStep() {
 			float dt = Time.fixedDeltaTime;

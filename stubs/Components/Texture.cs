@@ -1,17 +1,15 @@
-// Stand-in for Unity's Texture, Texture2D (real pixel storage) and RenderTexture, with TextureFormat, FilterMode, TextureWrapMode, RenderTextureFormat.
+// Stand-in for Unity's Texture, Texture2D (real pixel storage) and RenderTexture, with TextureFormat, FilterMode, RenderTextureFormat.
 namespace UnityEngine {
 	public enum TextureFormat { RGBA32 = 4 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 	public enum RenderTextureFormat { ARGB32, Default = 7 }
 
 	public class Texture : Object {
 		public int width, height;
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
 	}
 
-	// Pixels are stored row by row from the bottom-left corner; coordinates outside repeat or clamp by wrapMode.
+	// Pixels are stored row by row from the bottom-left corner; coordinates outside repeat (Unity's default wrap mode).
 	public class Texture2D : Texture {
 		public TextureFormat format;
 		Color32[] pixels;
@@ -22,18 +20,12 @@ namespace UnityEngine {
 			pixels = new Color32[width * height];
 		}
 
-		int Index(int x, int y) {
-			if (wrapMode == TextureWrapMode.Clamp) { x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1); }
-			else { x = (x % width + width) % width; y = (y % height + height) % height; }
-			return y * width + x;
-		}
+		int Index(int x, int y) => (y % height + height) % height * width + (x % width + width) % width;
 
 		public Color GetPixel(int x, int y) => pixels[Index(x, y)];
 		public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
 		public Color32[] GetPixels32() => (Color32[])pixels.Clone();
 		public void SetPixels32(Color32[] colors) => colors.CopyTo(pixels, 0);
-		public Color[] GetPixels() => System.Array.ConvertAll(pixels, p => (Color)p);
-		public void SetPixels(Color[] colors) { for (int i = 0; i < pixels.Length; i++) pixels[i] = colors[i]; }
 		public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
 	}
 

@@ -7,12 +7,10 @@ namespace UnityEngine {
 		public static void Log(object message) => Write(message?.ToString() ?? "Null", "");
 		public static void LogWarning(object message) => Write(message?.ToString() ?? "Null", "Warning: ");
 		public static void LogError(object message) => Write(message?.ToString() ?? "Null", "Error: ");
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogException(Exception exception) {
 			Host.Log.Add(exception.GetType().Name + ": " + exception.Message);
 			Console.WriteLine("Exception: " + exception);
 		}
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
 	}
 }

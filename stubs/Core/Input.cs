@@ -19,17 +19,10 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 
 		// Unity's default buttons: Fire1..3 are the mouse buttons.
 		static KeyCode Button(string name) => name == "Fire2" ? KeyCode.Mouse1 : name == "Fire3" ? KeyCode.Mouse2 : name == "Jump" ? KeyCode.Space : KeyCode.Mouse0;
-		public static bool GetButton(string buttonName) => GetKey(Button(buttonName));
 		public static bool GetButtonDown(string buttonName) => GetKeyDown(Button(buttonName));
-		public static bool GetButtonUp(string buttonName) => GetKeyUp(Button(buttonName));
 
 		public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
 		public static float GetAxis(string axisName) => GetAxisRaw(axisName);

@@ -36,7 +36,6 @@ namespace UnityEngine {
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public void Translate(Vector3 translation) => position += rotation * translation;
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
@@ -58,7 +57,6 @@ namespace UnityEngine {
 			Host.RefreshTree(gameObject);
 		}
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string name) {
 			var t = this;
@@ -69,7 +67,6 @@ namespace UnityEngine {
 			return t;
 		}
 		public Transform FindChild(string name) => Find(name);
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 }
