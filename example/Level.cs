@@ -128,7 +128,7 @@ public static class Level {
 		return UI<ParticleSystem>(name, parent);
 	}
 
-	/* GameObject "Player" (type "player") with every script of the player, the children they look up and its HUD;
+	/* GameObject "Player" (type "player") with the scripts of the shooting player, the children they look up and its HUD;
 	   wires the scene's CameraPlayerTarget and MouseCursorJoystick (build CameraTarget and CameraRig first) */
 	public static PlatformController Player(Vector3 pos) {
 		GameObject p = Obj("Player", null, pos.x, pos.y);
@@ -145,11 +145,6 @@ public static class Level {
 		sprite.AddComponent<Animator>();
 		UI<SpriteRenderer>("EatMsg", t).enabled = false;
 		UI<SpriteRenderer>("NhocMsg", t).enabled = false;
-		for (int s = -1; s <= 1; s += 2) {
-			GameObject grp = Obj(s < 0 ? "AttackHitBoxesL" : "AttackHitBoxesR", t);
-			grp.AddComponent<PlayerHitBoxGroup>();
-			Entity(Obj("hitbox", grp.transform, s * 16, 12), "", 16, 16, 8, 8);
-		}
 		Particles("ParticleMetabalDistortion", Particles("ParticleMetaball", t).transform);
 		Particles("ParticleSwim", t);
 		Transform parts = Obj("particles", t).transform;
@@ -165,8 +160,6 @@ public static class Level {
 		shoot.bulletPrefab = Bullet();
 		shoot.OriginLeft = Obj("OriginLeft", t, -12, 12).transform;
 		shoot.OriginRight = Obj("OriginRight", t, 12, 12).transform;
-		p.AddComponent<PlayerAttack>();
-		p.AddComponent<PlayerAttackLogic>();
 		p.AddComponent<PlayerStomp>();
 		PlayerPaint paint = p.AddComponent<PlayerPaint>();
 		paint.cursor = Object.FindObjectOfType<MouseCursorJoystick>();
@@ -184,6 +177,18 @@ public static class Level {
 		p.AddComponent<WalkParticles>();
 		p.SetActive(true);
 		return pc;
+	}
+
+	/* The melee set, apart from the level's player (both read Use; the game's player scripts join the shot):
+	   PlayerAttack, PlayerAttackLogic and the AttackHitBoxesL/R groups */
+	public static PlayerAttack Melee(PlatformController pc) {
+		for (int s = -1; s <= 1; s += 2) {
+			GameObject grp = Obj(s < 0 ? "AttackHitBoxesL" : "AttackHitBoxesR", pc.transform);
+			grp.AddComponent<PlayerHitBoxGroup>();
+			Entity(Obj("hitbox", grp.transform, s * 16, 12), "", 16, 16, 8, 8);
+		}
+		pc.gameObject.AddComponent<PlayerAttackLogic>();
+		return pc.gameObject.AddComponent<PlayerAttack>();
 	}
 
 	/* Solid ground: a "level" box w by h from its bottom-left corner */
@@ -207,7 +212,10 @@ public static class Level {
 
 	/* A checkpoint the player saves by touching it */
 	public static DPEntity Checkpoint(float x, float y) {
-		return Entity(Obj("Checkpoint", null, x, y), "checkpoint", 16, 32, 8, 0);
+		DPEntity e = Entity(Obj("Checkpoint", null, x, y), "checkpoint", 16, 32, 8, 0);
+		e.gameObject.AddComponent<Animator>();
+		e.gameObject.AddComponent<CheckPoint>();
+		return e;
 	}
 
 	/* A water zone (TriggerZone + AirDetection; land: back to walking) w by h */

@@ -554,16 +554,18 @@ public class MousePaintNew : MonoBehaviour {
 	private bool modificada=false;
     public void LateUpdate() {
         // Ignored entities, such as the player, have their rectangle cleared from the texture and
-        // all masks before each upload, so paint never covers them.
+        // all masks (mirrored as DoPaint mirrors them) before each upload, so paint never covers them.
         if (modificada) {
 
         	if (ignoreEntities != null) {
                 for (int i = 0; i < ignoreEntities.Length; i++) {
                     DPEntity ent = ignoreEntities[i];
+                    int x = (int)(ent.transform.position.x - this.transform.position.x - ent.originX);
+                    int y = (int)(ent.transform.position.y - this.transform.position.y - ent.originY);
                     Tools.DrawFillRectangle(this.paintTexture, (int)(ent.transform.position.x - this.transform.position.x - ent.originX), (int)(ent.transform.position.y - this.transform.position.y - ent.originY), ent.width, ent.height, Color.clear);
                     Tools.DrawFillRectangle(this.mask, (int)(ent.transform.position.x - this.transform.position.x - ent.originX), (int)(ent.transform.position.y - this.transform.position.y - ent.originY), ent.width, ent.height, Color.clear);
                     for (int j = 0; j < NumAdditionalMask; j++) {
-                        Tools.DrawFillRectangle(this.masks[j], (int)(ent.transform.position.x - this.transform.position.x - ent.originX), (int)(ent.transform.position.y - this.transform.position.y - ent.originY), ent.width, ent.height, Color.clear);
+                        Tools.DrawFillRectangle(this.masks[j], reverseMask[j] ? paintTexture.width - x - ent.width : x, reverseMaskV[j] ? paintTexture.height - y - ent.height : y, ent.width, ent.height, Color.clear);
                     }
                 }
             }

@@ -68,7 +68,7 @@ public class PlayerLife : MonoBehaviour {
 		canReceiveDamage = false;
 		hitCooldownTimer = pc.knockbackTime;
 
-		HitPointsCurrent -= ehp.HurtDamage;
+		HitPointsCurrent = Mathf.Max (0, HitPointsCurrent - ehp.HurtDamage);
 
 		ehp.HurtFeedback ();
 
@@ -81,7 +81,7 @@ public class PlayerLife : MonoBehaviour {
 
 		Debug.Log ("player hit!");
 
-		// Hit points are clamped to zero before death so displays never show a negative value.
+		// Hit points are clamped to zero before OnPlayerHit so displays never show a negative value.
 		if (HitPointsCurrent <= 0) {
 			Debug.Log ("player death\t!");
 			HitPointsCurrent = 0;

@@ -32,7 +32,7 @@ public class LevelJobsTests {
 	public void ShotsCollectTheTrashAndTheLastPieceEndsTheGameIntoMenu() {
 		Host.NewScene();
 		World(64);
-		LixoLife a = Level.Trash(150, 32), b = Level.Trash(190, 32);
+		LixoLife a = Level.Trash(84, 32), b = Level.Trash(190, 32);   // a next to the player: a shot hits it once
 		UILixoCounter c = Level.TrashCounter(1400, 32);
 		SpriteRenderer theEnd = GameObject.Find("TheEnd").GetComponent<SpriteRenderer>();
 		int ends = 0;

@@ -169,6 +169,7 @@ public class PaintJobsTests {
 		var copies = new MousePaintCopy[2];
 		MousePaintNew mp = Level1(out PlayerPaint pp, m => {
 			m.NumAdditionalMask = 3;
+			m.ignoreEntities = new[] { Level.Entity(Level.Obj("Crate", null, 486, 124), "crate", 16, 16) }; // on the stroke's end
 			for (int i = 0; i < 2; i++) {
 				GameObject g = Level.Obj("Copy", null, 600 + 140 * i, 120);
 				Level.Entity(g, "level", 128, 128);
@@ -188,6 +189,7 @@ public class PaintJobsTests {
 		Assert.Equal(1, mp.GetMask(0).GetPixel(20, 10));
 		Assert.Equal(1, h.GetPixel(107, 117));
 		Assert.Equal(0, h.GetPixel(20, 10));
+		Assert.Equal((0, 0), (mp.GetMask(0).GetPixel(30, 10), h.GetPixel(97, 117)));  // the crate's box, mirrored in the copy
 		Assert.Equal(1, v.GetPixel(20, 117));
 		Assert.Equal(0, v.GetPixel(20, 10));
 		Assert.Same(mp.GetPaintTexture(), copies[1].GetComponent<MeshRenderer>().sharedMaterial.mainTexture);

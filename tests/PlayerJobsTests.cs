@@ -89,7 +89,7 @@ public class PlayerJobsTests {
 		Host.NewScene();
 		PlatformController pc = Landed();
 		pc.GetComponent<PlayerShoot>().enabled = false;   // Use shoots too: off, so that only the attack hits
-		PlayerAttack pa = pc.GetComponent<PlayerAttack>();
+		PlayerAttack pa = Level.Melee(pc);
 		pa.MaxCombos = 2;
 		EnemyLife enemy = Box("enemy", 96, 32, 16, 16).gameObject.AddComponent<EnemyLife>();
 		GameObject right = pc.transform.Find("AttackHitBoxesR").gameObject, left = pc.transform.Find("AttackHitBoxesL").gameObject;
@@ -115,7 +115,7 @@ public class PlayerJobsTests {
 		PlatformController pc = Landed();
 		pc.GetComponent<PlayerShoot>().enabled = false;
 		int attacks = 0;
-		pc.GetComponent<PlayerAttack>().OnAttack += n => attacks++;
+		Level.Melee(pc).OnAttack += n => attacks++;
 		FaceLeft();
 		Host.Press(Use);
 		Host.Frame(9);
@@ -214,7 +214,7 @@ public class PlayerJobsTests {
 		int deaths = 0, without = 0;
 		life.OnPlayerDeath += () => deaths++;
 		life.OnPlayerWithoutLives += () => without++;
-		Enemy(76, 32).HurtDamage = 10;
+		Enemy(76, 32).HurtDamage = 15;   // overkill: 10 hit points left
 		Host.Frame(2);
 		Assert.Equal((0, -1, 1, 1), (life.HitPointsCurrent, life.LifeCurrent, deaths, without));
 		Assert.True(pc.Trava);
@@ -242,6 +242,11 @@ public class PlayerJobsTests {
 		Assert.False(pc.Trava);
 		Assert.InRange(X(pc), 112, 114);
 		Assert.Equal(1, enter);
+		Animator a = cp.savedCheckpoint.GetComponent<Animator>();
+		Animator b = Level.Checkpoint(160, 32).GetComponent<Animator>();
+		Host.Press(R);
+		Host.Seconds(1);
+		Assert.Equal(("desativo", "ativo"), (a.currentState, b.currentState));
 	}
 
 	// 19
