@@ -74,6 +74,8 @@ public class LevelJobsTests {
 		// The third shot is a bullet back from the pool: it hits again.
 		Host.Seconds(1f);
 		Assert.Equal((0, "", 50), (life.HitPointsCurrent, e.type, ps.emittedCount));
+		g.SendMessage("ActivateStomp");   // the broken block dies once
+		Assert.Equal(50, ps.emittedCount);
 		Host.Seconds(0.8f);
 		Assert.True(g == null);
 	}

@@ -244,12 +244,13 @@ public class PaintJobsTests {
 		Assert.Equal(5, line.positionCount);
 		Assert.Equal(new Vector3(5, 4, 0), line.GetPosition(4));
 		Host.Release(KeyCode.Mouse0);
+		Host.Frame();
+		Mouse(15, 0); // off the ground while the path is walked: the path stays
+		Host.Press(KeyCode.Mouse0);
+		Host.Frame();
+		Assert.NotEmpty(gp.Path);
 		Host.Seconds(1);
 		Assert.True(p.transform.position == new Vector3(5, 3, 0)); // Unity's == allows 1e-5
 		Assert.Equal(0, line.positionCount);
-		Mouse(15, 0); // off the ground: no path
-		Host.Press(KeyCode.Mouse0);
-		Host.Frame();
-		Assert.Empty(gp.Path);
 	}
 }

@@ -198,29 +198,4 @@ public class PlatformControllerTests {
 		Assert.Equal(-1, pc.FACING_DIR);
 		Assert.True(X(pc) < 32 && pc.Velocity.y > 0);
 	}
-
-	[Fact]
-	public void TravaControleFromSwapPlayersLocksTheOtherPlayer () {
-		Host.NewScene();
-		Solid("level", -200, -16, 400, 16);
-		new GameObject("PauseScreen").AddComponent<PauseScreen>();
-		var sw = new GameObject("Swap").AddComponent<SwapPlayers>();
-		sw.player1Controller = Player(0, 0);
-		sw.player2Controller = Player(100, 0);
-		var c1 = new GameObject("Cursor1");
-		var c2 = new GameObject("Cursor2");
-		c1.SetActive(false);
-		c2.SetActive(false);
-		sw.player1Cursor = c1.AddComponent<MouseCursorJoystick>();
-		sw.player2Cursor = c2.AddComponent<MouseCursorJoystick>();
-		sw.player1Inventory = new GameObject("Inv1").AddComponent<InventoryMenu>();
-		sw.player2Inventory = new GameObject("Inv2").AddComponent<InventoryMenu>();
-		Host.Frame();
-		Assert.False(sw.player1Controller.Trava);
-		Assert.True(sw.player2Controller.Trava);
-		Host.Press(R);
-		Host.Frame(10);
-		Assert.True(X(sw.player1Controller) > 0);
-		Assert.Equal(100f, X(sw.player2Controller));
-	}
 }

@@ -24,6 +24,7 @@ public class PlayerJobsTests {
 
 	static EnemyHurtPlayer Enemy(float x, float y) {
 		DPEntity e = Box("enemy", x, y, 16, 16);
+		e.gameObject.AddComponent<Animator>();
 		EnemyHurtPlayer ehp = e.gameObject.AddComponent<EnemyHurtPlayer>();
 		ehp.parent = e;
 		return ehp;
@@ -188,9 +189,10 @@ public class PlayerJobsTests {
 		int hits = 0, deaths = 0;
 		life.OnPlayerHit += () => hits++;
 		life.OnPlayerDeath += () => deaths++;
-		Enemy(76, 32);
+		Animator hurt = Enemy(76, 32).GetComponent<Animator>();
 		Host.Frame(2);
 		Assert.Equal((1, 9), (hits, life.HitPointsCurrent));
+		Assert.True(hurt.WasTriggered("Hurt"));
 		Assert.True(pc.Velocity.x == -3 && Y(pc) > 32);
 		Host.Seconds(1);
 		Assert.Equal(1, hits);

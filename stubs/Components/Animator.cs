@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 
 namespace UnityEngine {
 	public class Animator : Behaviour {
-		public float speed = 1f;
 		public string currentState, lastTrigger;
 		// Immutable, so clones made by Instantiate never share changes.
 		public ImmutableHashSet<string> triggers = ImmutableHashSet<string>.Empty;

@@ -1,7 +1,6 @@
-// Stand-in for Unity's CanvasGroup: keeps alpha, interactable and blocksRaycasts.
+// Stand-in for Unity's CanvasGroup: keeps interactable.
 namespace UnityEngine {
 	public class CanvasGroup : Behaviour {
-		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
+		public bool interactable = true;
 	}
 }

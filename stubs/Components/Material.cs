@@ -10,17 +10,13 @@ namespace UnityEngine {
 		public Shader shader;
 		public int renderQueue = 2000;
 		Dictionary<string, object> values = new Dictionary<string, object>();
-		internal Renderer owner;
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; values = new Dictionary<string, object>(source.values); name = source.name; }
 
 		T Get<T>(string n, T otherwise) => values.TryGetValue(n, out object v) ? (T)v : otherwise;
-		public Color color { get => Get("_Color", Color.white); set => values["_Color"] = value; }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => values["_MainTex"] = value; }
 		public void SetFloat(string name, float value) => values[name] = value;
 		public float GetFloat(string name) => Get(name, 0f);
-		public void SetColor(string name, Color value) => values[name] = value;
 		public Texture GetTexture(string name) => Get<Texture>(name, null);
 	}
 }

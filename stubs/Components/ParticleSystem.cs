@@ -1,4 +1,4 @@
-// Stand-in for Unity's ParticleSystem: Play/Stop/isPlaying, enableEmission, and Emit adding to the count of emitted particles (emittedCount).
+// Stand-in for Unity's ParticleSystem: Play/isPlaying, enableEmission, and Emit adding to the count of emitted particles (emittedCount).
 namespace UnityEngine {
 	public class ParticleSystem : Component {
 		public bool enableEmission = true;
@@ -6,7 +6,6 @@ namespace UnityEngine {
 		public bool isPlaying { get; private set; } = true;   // play on awake, as Unity's default
 
 		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
 		public void Emit(int count) => emittedCount += count;
 	}
 }

@@ -188,7 +188,6 @@ namespace UnityEngine {
 				sceneName = op.scene;
 				SceneChanged?.Invoke();
 			}
-			op.progress = 1f;
 			op.isDone = true;
 			SceneManager.Loaded(op.scene, op.mode);
 		}

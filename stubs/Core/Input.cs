@@ -20,12 +20,11 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
-		// Unity's default buttons: Fire1..3 are the mouse buttons.
-		static KeyCode Button(string name) => name == "Fire2" ? KeyCode.Mouse1 : name == "Fire3" ? KeyCode.Mouse2 : name == "Jump" ? KeyCode.Space : KeyCode.Mouse0;
+		// Unity's default buttons: Fire1 is the left mouse button.
+		static KeyCode Button(string name) => KeyCode.Mouse0;
 		public static bool GetButtonDown(string buttonName) => GetKeyDown(Button(buttonName));
 
 		public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-		public static float GetAxis(string axisName) => GetAxisRaw(axisName);
 		public static Vector3 mousePosition => Host.MousePosition;
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine.SceneManagement {
 		public static Scene GetActiveScene() => new Scene { name = Host.sceneName };
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) {
-			var op = new AsyncOperation { scene = sceneName, mode = mode, progress = 0.9f };
+			var op = new AsyncOperation { scene = sceneName, mode = mode };
 			Host.loads.Add(op);
 			return op;
 		}

@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public static float time => (float)(inFixed ? fixedTimeD : timeD);
 		public static float deltaTime => inFixed ? fixedDeltaTime : dt;
 		public static float unscaledTime => (float)unscaledTimeD;
-		public static float unscaledDeltaTime => udt;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }

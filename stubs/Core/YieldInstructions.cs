@@ -29,7 +29,6 @@ namespace UnityEngine {
 		internal string scene;
 		internal LoadSceneMode mode;
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 }

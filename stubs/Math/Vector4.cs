@@ -5,7 +5,6 @@ namespace UnityEngine {
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
 		public override string ToString() => Mathf.Text("F1", x, y, z, w);
 	}
 }
