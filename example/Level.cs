@@ -30,6 +30,14 @@ public static class Level {
 		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
 	}
 
+	/* The screen pixel under a world point, through the main camera */
+	public static Vector3 ToScreen(float x, float y) {
+		Camera c = Camera.main;
+		float k = Screen.height / (2f * c.orthographicSize);
+		Vector3 d = new Vector3(x, y, 0) - c.transform.position;
+		return new Vector3(Screen.width / 2f + d.x * k, Screen.height / 2f + d.y * k, 0);
+	}
+
 	public static Sprite Art() {
 		return Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f));
 	}

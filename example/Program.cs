@@ -33,14 +33,6 @@ public static class Program {
 		}
 	}
 
-	/* The screen pixel under a world point, through the main camera */
-	static Vector3 ToScreen(float x, float y) {
-		Camera c = Camera.main;
-		float k = Screen.height / (2f * c.orthographicSize);
-		Vector3 d = new Vector3(x, y, 0) - c.transform.position;
-		return new Vector3(Screen.width / 2f + d.x * k, Screen.height / 2f + d.y * k, 0);
-	}
-
 	public static void Main() {
 		Host.NewScene("FaseBase");
 		UnityEngine.Random.InitState(6);
@@ -79,16 +71,16 @@ public static class Program {
 		Host.Release(KeyCode.X);
 
 		Say("paint a stroke with the mouse on the surface");
-		Host.MousePosition = ToScreen(470, 170);
+		Host.MousePosition = Level.ToScreen(470, 170);
 		Host.Frame(2);
 		Host.Press(KeyCode.Mouse0);
 		for (int i = 0; i <= 20; i++) {
-			Host.MousePosition = ToScreen(470 + 5 * i, 170 + 2 * i);
+			Host.MousePosition = Level.ToScreen(470 + 5 * i, 170 + 2 * i);
 			Until(() => false, 1f / 30f);
 		}
 		Host.Release(KeyCode.Mouse0);
 		Until(() => false, 0.1f);
-		Host.MousePosition = ToScreen(470, 300);
+		Host.MousePosition = Level.ToScreen(470, 300);
 		Until(() => paint.PaintAmount == paint.MaxPaintAmount, 4);
 
 		Say("walk into the water");

@@ -5,13 +5,7 @@ using Xunit;
 public class CollisionTests {
 
 	static DPEntity Box(string name, string type, float x, float y, int w, int h, Transform parent = null) {
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.position = new Vector3(x, y, 0);
-		DPEntity e = go.AddComponent<DPEntity>();
-		e.type = type;
-		e.SetHitbox(w, h, 0, 0);
-		return e;
+		return Level.Entity(Level.Obj(name, parent, x, y), type, w, h);
 	}
 
 	static Texture2D Clear(int w, int h) {

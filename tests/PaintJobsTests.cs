@@ -7,10 +7,7 @@ using Xunit;
 public class PaintJobsTests {
 	/* Puts the mouse over a world point, through the main camera */
 	static void Mouse(float x, float y) {
-		Camera c = Camera.main;
-		float k = Screen.height / (2f * c.orthographicSize);
-		Vector3 d = new Vector3(x, y, 0) - c.transform.position;
-		Host.MousePosition = new Vector3(Screen.width / 2f + d.x * k, Screen.height / 2f + d.y * k, 0);
+		Host.MousePosition = Level.ToScreen(x, y);
 	}
 
 	/* Holds Action while the mouse goes in n frames from (x0, y0) to (x1, y1), in the surface's pixels */
@@ -167,7 +164,7 @@ public class PaintJobsTests {
 	[Fact]
 	public void MirroredCopiesShareTheTextureAndGetMirroredMasks() {
 		var copies = new MousePaintCopy[2];
-		MousePaintNew mp = Level1(out PlayerPaint pp, m => {
+		MousePaintNew mp = Level1(out _, m => {
 			m.NumAdditionalMask = 3;
 			m.ignoreEntities = new[] { Level.Entity(Level.Obj("Crate", null, 486, 124), "crate", 16, 16) }; // on the stroke's end
 			for (int i = 0; i < 2; i++) {
@@ -201,7 +198,7 @@ public class PaintJobsTests {
 
 	[Fact]
 	public void ADrawnShapeMatchingThePatternIsAcceptedAnotherRejected() {
-		MousePaintNew mp = Level1(out PlayerPaint pp);
+		MousePaintNew mp = Level1(out _);
 		mp.gameObject.SetActive(false);
 		SpriteRenderer bg = Level.Obj("fundo", mp.transform).AddComponent<SpriteRenderer>();
 		MousePaintPatternReco reco = mp.gameObject.AddComponent<MousePaintPatternReco>();

@@ -7,17 +7,11 @@ public class PlatformControllerTests {
 	const KeyCode L = KeyCode.LeftArrow, R = KeyCode.RightArrow, U = KeyCode.UpArrow, D = KeyCode.DownArrow, J = KeyCode.Space;
 
 	static DPEntity Solid (string type, float x, float y, int w, int h) {
-		var e = new GameObject(type).AddComponent<DPEntity>();
-		e.type = type;
-		e.SetHitbox(w, h, 0, 0);
-		e.transform.position = new Vector3(x, y, 0);
-		return e;
+		return Level.Entity(Level.Obj(type, null, x, y), type, w, h);
 	}
 
 	static PlatformController Player (float x, float y) {
-		var e = Solid("player", x, y, 16, 24);
-		e.SetHitbox(16, 24, 8, 0);
-		return e.gameObject.AddComponent<PlatformController>();
+		return Level.Entity(Level.Obj("player", null, x, y), "player", 16, 24, 8, 0).gameObject.AddComponent<PlatformController>();
 	}
 
 	static float X (PlatformController pc) { return pc.transform.position.x; }
@@ -165,7 +159,6 @@ public class PlatformControllerTests {
 
 	[Fact]
 	public void AJumpJustAfterLeavingALedgeStillJumpsAndRaisesOnJumpTolera () {
-		Host.NewScene();
 		int toleras, jumps;
 		var pc = OffTheLedge(0, out toleras, out jumps);
 		Assert.Equal(1, toleras);

@@ -252,19 +252,12 @@ public class PlayerJobsTests {
 	}
 
 	// 19
-	static Vector3 OnScreen(float x, float y) {
-		Camera c = Camera.main;
-		float k = Screen.height / (2f * c.orthographicSize);
-		Vector3 d = new Vector3(x, y, 0) - c.transform.position;
-		return new Vector3(Screen.width / 2f + d.x * k, Screen.height / 2f + d.y * k, 0);
-	}
-
 	static void Stroke(float x0, float x1, float y) {
-		Host.MousePosition = OnScreen(x0, y);
+		Host.MousePosition = Level.ToScreen(x0, y);
 		Host.Frame(2);
 		Host.Press(KeyCode.Mouse0);
 		for (float x = x0; x <= x1; x += 4) {
-			Host.MousePosition = OnScreen(x, y);
+			Host.MousePosition = Level.ToScreen(x, y);
 			Host.Frame(2);
 		}
 		Host.Release(KeyCode.Mouse0);

@@ -50,7 +50,7 @@ namespace UnityEngine {
 			if (includeInactive || Chain) Collect(list, includeInactive);
 			return list.ToArray();
 		}
-		void Collect<T>(List<T> list, bool all) {
+		internal void Collect<T>(List<T> list, bool all) {
 			list.AddRange(components.OfType<T>());
 			foreach (var t in transform.children) if (all || t.gameObject.self) t.gameObject.Collect(list, all);
 		}

@@ -75,8 +75,7 @@ namespace UnityEngine {
 			Send(Live(), "Update", true);
 			foreach (var r in routines.ToArray())
 				if (!r.stopped && !r.done && r.frame < Time.frameCount) {
-					if (r.owner.destroyed || !r.owner.go.activeInHierarchy) r.stopped = true;
-					else if ((r.waitFor == null || r.waitFor.done) && (r.op == null || r.op.isDone) && Time.timeD + 1e-6 >= r.until) Resume(r);
+					if ((r.waitFor == null || r.waitFor.done) && (r.op == null || r.op.isDone) && Time.timeD + 1e-6 >= r.until) Resume(r);
 				}
 			foreach (var i in invokes.ToArray())
 				if (i.due <= Time.timeD + 1e-6 && i.frame < Time.frameCount && invokes.Remove(i) && !i.owner.destroyed)
@@ -92,11 +91,7 @@ namespace UnityEngine {
 			routines.RemoveAll(r => r.stopped || r.done);
 		}
 
-		static List<Component> Live() {
-			var list = new List<Component>();
-			foreach (var go in objects.ToArray()) if (go.activeInHierarchy) list.AddRange(go.components);
-			return list;
-		}
+		static List<Component> Live() => Object.FindObjectsOfType<Component>().ToList();
 		// Sends a loop message to the enabled behaviours; with start, Start comes first for those that have not started.
 		static void Send(List<Component> live, string message, bool start) {
 			foreach (var c in live) {
@@ -110,27 +105,27 @@ namespace UnityEngine {
 		internal static void Refresh(Component c) {
 			if (c.destroyed) return;
 			if (!c.awoken && c.go.activeInHierarchy) { c.awoken = true; if (c is Behaviour) Messages.Call(c, "Awake"); }
-			bool live = c.go.activeInHierarchy, on = live && !c.destroyed && (!(c is Behaviour b) || b.isEnabled);
+			bool live = c.go.activeInHierarchy, on = live && (!(c is Behaviour b) || b.isEnabled);
 			if (on != c.on) { c.on = on; if (c is Behaviour) Messages.Call(c, on ? "OnEnable" : "OnDisable"); }
-			if (!live) foreach (var r in routines) if (r.owner == c) r.stopped = true;
+			if (!live && c is MonoBehaviour mb) mb.StopAllCoroutines();
 		}
 		internal static void RefreshTree(GameObject go) {
 			foreach (var c in go.components.ToArray()) Refresh(c);
 			foreach (var t in go.transform.children.ToArray()) RefreshTree(t.gameObject);
 		}
 
-		internal static void DestroyNow(Object obj, bool immediate = false) {
+		internal static void DestroyNow(Object obj) {
 			if (obj == null) return;
 			if (obj is Transform t) obj = t.gameObject;
 			var comps = new List<Component>();
-			if (obj is GameObject go) Collect(go, comps);
+			if (obj is GameObject go) go.Collect(comps, true);
 			else if (obj is Component one) comps.Add(one);
 			else { obj.destroyed = true; return; }
 			foreach (var c in comps) if (c.on) { c.on = false; if (c is Behaviour) Messages.Call(c, "OnDisable"); }
 			foreach (var c in comps) {
 				if (c.awoken && c is Behaviour) Messages.Call(c, "OnDestroy");
 				c.destroyed = true;
-				foreach (var r in routines) if (r.owner == c) r.stopped = true;
+				if (c is MonoBehaviour mb) mb.StopAllCoroutines();
 				invokes.RemoveAll(i => i.owner == c);
 				if (!(obj is GameObject)) c.go.components.Remove(c);
 			}
@@ -138,10 +133,6 @@ namespace UnityEngine {
 				root.transform.parentT?.children.Remove(root.transform);
 				Mark(root);
 			}
-		}
-		static void Collect(GameObject go, List<Component> comps) {
-			comps.AddRange(go.components);
-			foreach (var t in go.transform.children) Collect(t.gameObject, comps);
 		}
 		static void Mark(GameObject go) {
 			go.destroyed = true;

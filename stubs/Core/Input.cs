@@ -21,8 +21,7 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 
 		// Unity's default buttons: Fire1 is the left mouse button.
-		static KeyCode Button(string name) => KeyCode.Mouse0;
-		public static bool GetButtonDown(string buttonName) => GetKeyDown(Button(buttonName));
+		public static bool GetButtonDown(string buttonName) => GetKeyDown(KeyCode.Mouse0);
 
 		public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
 		public static Vector3 mousePosition => Host.MousePosition;

@@ -2,7 +2,7 @@
 namespace UnityEngine {
 	public static class Time {
 		internal static double timeD, unscaledTimeD, fixedTimeD;
-		static float dt, udt;
+		static float dt;
 		static bool inFixed;
 
 		public static float time => (float)(inFixed ? fixedTimeD : timeD);
@@ -12,8 +12,8 @@ namespace UnityEngine {
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
-		internal static void Reset() { timeD = unscaledTimeD = fixedTimeD = 0; dt = udt = 0; inFixed = false; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
-		internal static void Advance(float frame) { frameCount++; udt = frame; unscaledTimeD += frame; dt = frame * timeScale; timeD += dt; }
+		internal static void Reset() { timeD = unscaledTimeD = fixedTimeD = 0; dt = 0; inFixed = false; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
+		internal static void Advance(float frame) { frameCount++; unscaledTimeD += frame; dt = frame * timeScale; timeD += dt; }
 		// True while another fixed step fits in the scaled time that has passed; enters it.
 		internal static bool NextFixed() {
 			inFixed = false;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI Slider: value kept between 0 and 1 (Unity's default minValue and maxValue), as Unity clamps it.
 namespace UnityEngine.UI {
 	public class Slider : MonoBehaviour {
-		float min, max = 1f, current;
-		public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+		float current;
+		public float value { get => current; set => current = Mathf.Clamp01(value); }
 	}
 }
