@@ -67,7 +67,8 @@ public class CameraCopyZoom : MonoBehaviour {
 			
 			if(createRenderTexture)
 			{
-				// The previous texture is replaced without being released here.
+				// The previous texture is released before it is replaced.
+				rt.Release();
 				CreateRenderTexture();
 			}
 		}

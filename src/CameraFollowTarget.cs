@@ -101,7 +101,7 @@ public class CameraFollowTarget : MonoBehaviour {
 	void ChaseCam() {
 
 		//desejo para a qual a cam deveria se dirigir sem nenhuma outra consideração
-		Vector3 aimPos = new Vector3(target.position.x+Offset.x, target.position.y+Offset.y, transform.position.z);
+		Vector3 aimPos = new Vector3(target.position.x+Offset.x, target.position.y+Offset.y, target.position.z);
 		
 		Vector3 aheadTargetPos = aimPos;
 		Vector3 newPos; 
@@ -120,8 +120,8 @@ public class CameraFollowTarget : MonoBehaviour {
 			LimitBounds (ref newPos);
 
 		//Tentando solucionar a falta de pixel perfect com data, modificar caso stao necessario
-		newPos.x=Mathf.RoundToInt(newPos.x + .5f);
-		newPos.y=Mathf.RoundToInt(newPos.y + .5f);
+		newPos.x=Mathf.RoundToInt(newPos.x);
+		newPos.y=Mathf.RoundToInt(newPos.y);
 		
 		//aplica no vetor correspondente a posição da camera descontando o Z
 		transform.position = newPos;

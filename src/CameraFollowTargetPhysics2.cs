@@ -61,7 +61,7 @@ public class CameraFollowTargetPhysics2 : MonoBehaviour {
     
     void ChaseCam() {
  
-		Vector3 aheadTargetPos = new Vector3(target.position.x + Offset.x, target.position.y + Offset.y, transform.position.z);
+		Vector3 aheadTargetPos = new Vector3(target.position.x + Offset.x, target.position.y + Offset.y, target.position.z);
         var newPos = aheadTargetPos;
 
         // The look-ahead decays toward zero at ReturnSpeed units per second, so an offset pushed

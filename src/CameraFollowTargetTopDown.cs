@@ -113,7 +113,8 @@ public class CameraFollowTargetTopDown : MonoBehaviour {
             );
 
         //Termina de inicalizar as variaveis
-        lastTargetPosition = new Vector3(target.position.x + Offset.x, target.position.y + Offset.y, transform.position.z);
+        if (target != null)
+            lastTargetPosition = new Vector3(target.position.x + Offset.x, target.position.y + Offset.y, transform.position.z);
         offsetZ = 0;
     }
 
@@ -162,10 +163,10 @@ public class CameraFollowTargetTopDown : MonoBehaviour {
 
     void GridCamera()
     {
-        // Integer division snaps to the cell's lower-left corner; e.g. x = 250 with GridSizeX 160
-        // gives 160. Negative positions truncate toward zero, so -10 lands in cell 0 too.
-        int GridPosX = Mathf.RoundToInt(target.position.x + Offset.x) / GridSizeX * GridSizeX;
-        int GridPosY = Mathf.RoundToInt(target.position.y + Offset.y) / GridSizeY * GridSizeY;
+        // Rounded-down division snaps to the cell's lower-left corner; e.g. x = 250 with GridSizeX 160
+        // gives 160. Negative positions round down too, so -10 lands in cell -160.
+        int GridPosX = Mathf.FloorToInt(Mathf.RoundToInt(target.position.x + Offset.x) / (float)GridSizeX) * GridSizeX;
+        int GridPosY = Mathf.FloorToInt(Mathf.RoundToInt(target.position.y + Offset.y) / (float)GridSizeY) * GridSizeY;
 
         Vector3 cameraPos = new Vector3(GridPosX, GridPosY, transform.position.z);
 

@@ -121,10 +121,11 @@ public class CameraPlayerTarget : MonoBehaviour {
         }
 
         //Mira
-        destino.x = Mathf.RoundToInt(destino.x + camInfluence.x * camInfluenceFactor + .5f);
-        destino.y = Mathf.RoundToInt(destino.y + camInfluence.y * camInfluenceFactor + .5f);
+        Vector3 mira = destino;
+        mira.x = Mathf.RoundToInt(destino.x + camInfluence.x * camInfluenceFactor);
+        mira.y = Mathf.RoundToInt(destino.y + camInfluence.y * camInfluenceFactor);
 
-        transform.position = destino;
+        transform.position = mira;
         Debug.DrawLine(destino - 12 * Vector3.right, destino + 12 * Vector3.right, Color.green);
         Debug.DrawLine(destino - 12 * Vector3.up, destino + 12 * Vector3.up, Color.green);
         // Influence only lasts one physics step; events must resend it to keep the nudge.

@@ -79,7 +79,6 @@ public class CameraPlayerTargetPhysics : MonoBehaviour {
             else
                 destino.y = lastY;
         }
-        destino.y = targetEntity.position.y;
 		
 
 		//Calculando la distancia hasta el destino manteniendo la altura en la coordenada Y

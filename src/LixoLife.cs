@@ -42,7 +42,7 @@ public class LixoLife : MonoBehaviour {
 		// Checked every frame against player attack hitboxes at this object's position.
 		DPEntity dpee = dpe.Collide("PlayerAttackHitbox", dpe.x, dpe.y);
 
-		if(dpee != null) {
+		if(dpee != null && Life > 0) {
 			// The hitbox's parent is removed so the same attack does not register again.
 			Destroy (dpee.transform.parent.gameObject);
 			Life--;

@@ -376,6 +376,7 @@ public class MouseCursorJoystick : MonoBehaviour {
 	{
 		if (this.mouseAnim != null && this.entrou)
 		{
+			this.entrou = false;
 			this.mouseAnim.SetTrigger("Out");
 		}
 	}

@@ -226,11 +226,11 @@ public class MousePaintNew : MonoBehaviour {
             Vector3 direction = pos - pl.mousePositions.PeekFromBack();
             Vector3 posInicio = pl.mousePositions.PeekFromBack();
             // Integer steps; for example, a 25-unit move with a spacing of 4 gives 6 points at
-            // distances 0, 4, ..., 20, so the last point stops short of pos. A move shorter than
+            // distances 4, 8, ..., 24, so the last point stops short of pos. A move shorter than
             // the spacing adds nothing.
             int limit = ((int)direction.magnitude) / pl.DistanceToInterpolate;
 
-            for (int i = 0; i < limit; ++i) {
+            for (int i = 1; i <= limit; ++i) {
                 Vector3 mid = Vector3.Lerp(posInicio, pos, i * (pl.DistanceToInterpolate / direction.magnitude));
                 DoPaint(mid, pp.DrawRadius, pp.DrawColor);
                 if (this.OnPaint != null) {

@@ -28,9 +28,9 @@ public class PlayerAttackLogic : MonoBehaviour {
 
 		// Only facing values -1 and 1 open a hitbox; any other value opens neither side.
 		if (pc.FACING_DIR == -1)
-			phg [0].AtivaHitbox (pa.AttackTimeHitboxTime,dano);
+			phg [0].AtivaHitbox (pa.AttackTimeHitboxTime - pa.AttackTimePreparationTime,dano);
 		if (pc.FACING_DIR == 1)
-			phg [1].AtivaHitbox (pa.AttackTimeHitboxTime,dano);
+			phg [1].AtivaHitbox (pa.AttackTimeHitboxTime - pa.AttackTimePreparationTime,dano);
 	}
 
 	public void DesativaAtaque () {

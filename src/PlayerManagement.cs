@@ -224,6 +224,7 @@ public class PlayerManagement : MonoBehaviour {
 	}
 
 	void HandleOnPlayerRespawn () {
+		death = false;
 	}
 
 	void HandleOnPlayerHit () {

@@ -63,7 +63,7 @@ public class PlayerShoot : MonoBehaviour {
 		bool leftRight = pc.FACING_DIR < 0;
 		float axishor = cInput.GetAxis ("Horizontal");
 
-		// Held horizontal input overrides facing for where the bullet spawns.
+		// Held horizontal input overrides facing for where the bullet spawns and flies.
 		if (axishor != 0) {
 			leftRight = axishor > 0 ? false : true;
 		}
@@ -72,6 +72,6 @@ public class PlayerShoot : MonoBehaviour {
 		pc.DoKnockback(!leftRight,0.2f,1,0);
 		var go = bulletPrefab.Spawn(leftRight ? OriginLeft.transform.position : OriginRight.transform.position ,Quaternion.identity);
 		var wb = go.GetComponent<WaveBullet>();
-		wb.Shoot(pc.FACING_DIR,ShootSpeed,ShootLife);
+		wb.Shoot(leftRight ? -1 : 1,ShootSpeed,ShootLife);
 	}
 }

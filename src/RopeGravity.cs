@@ -12,9 +12,9 @@ public class RopeGravity : MonoBehaviour {
 	}
 
 
-	void Update () {
+	void FixedUpdate () {
 
-		// Adds a downward force every frame on top of the body's normal gravity.
+		// Adds a downward force every physics step on top of the body's normal gravity.
 		body.AddForce( Vector2.down * Scale );
 
 	}

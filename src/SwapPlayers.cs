@@ -88,6 +88,9 @@ public class SwapPlayers : MonoBehaviour {
 
             AtivaJogador(player1Controller, player1Cursor, player1Inventory);
             AtivaJogador(player2Controller, player2Cursor, player2Inventory);
+
+            if (onChangePlayer != null) onChangePlayer(CurrentPlayer.Player1, player1Controller);
+            if (onChangePlayer != null) onChangePlayer(CurrentPlayer.Player2, player2Controller);
         }
     }
 

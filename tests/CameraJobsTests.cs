@@ -116,6 +116,12 @@ public class CameraJobsTests {
 		Assert.Equal(2000f, rig.MinX);
 		Assert.Equal(3000f, rig.MaxX);
 		Assert.Equal(540f, rig.transform.position.y);
+		// a rig 10 below its target's depth keeps that gap
+		Transform deep = Level.Obj("Deep", null, 100, 100).transform;
+		deep.position += Vector3.forward * 10;
+		CameraFollowTarget d = Rig<CameraFollowTarget>(deep);
+		Host.Seconds(1);
+		Assert.Equal(0f, d.transform.position.z);
 	}
 
 	[Fact]
@@ -167,6 +173,9 @@ public class CameraJobsTests {
 		Near(700, top.transform.position.x, 2);
 		Host.Seconds(3);
 		Assert.Equal(new Vector3(560, 405, 0), top.transform.position);
+		t.position = new Vector3(500, -10, 0);   // below 0: the cell under it, not cell 0
+		Host.Seconds(5);
+		Assert.Equal(new Vector3(560, -45, 0), top.transform.position);
 	}
 
 	[Fact]
@@ -205,6 +214,12 @@ public class CameraJobsTests {
 		t.position = new Vector3(1500, 100, 0);
 		Host.Seconds(3);
 		Assert.Equal(new Vector3(1216, 180, 0), cf.transform.position);
+		// a rig 10 below its target's depth keeps that gap
+		Transform deep = Level.Obj("Deep", null, 100, 100).transform;
+		deep.position += Vector3.forward * 10;
+		CameraFollowTargetPhysics2 d = Rig<CameraFollowTargetPhysics2>(deep);
+		Host.Seconds(1);
+		Assert.Equal(0f, d.transform.position.z);
 	}
 
 	[Fact]
@@ -246,7 +261,10 @@ public class CameraJobsTests {
 		Host.Frame(6);
 		Assert.True(p.centerY > ground + 20);
 		Assert.Equal(ground, aim.position.y);
-		Host.Frame(14);
+		Messenger.Broadcast("AddCamInfluence", 90f);
+		Host.Frame(2);
+		Assert.Equal(ground, aim.position.y);   // the nudge lasts one step in the air too
+		Host.Frame(12);
 		Assert.True(pc.onFall && p.centerY > ground + 10);
 		Near(p.centerY, aim.position.y, 11);
 		Host.Release(KeyCode.Space);
@@ -299,6 +317,11 @@ public class CameraJobsTests {
 		Messenger.Broadcast("AddCamInfluenceVec", new Vector3(0, 1, 0));
 		Host.Frame();
 		Near(rest.y + 0.25f, aim.transform.position.y, 0.01f);
+		// a short jump: the aim keeps the last ground height
+		Host.Press(KeyCode.Space);
+		Host.Seconds(0.3f);
+		Assert.True(p.transform.position.y > rest.y + 2);
+		Assert.Equal(rest.y, aim.transform.position.y);
 	}
 
 	[Fact]
@@ -323,6 +346,7 @@ public class CameraJobsTests {
 		Host.Seconds(1);
 		Assert.Equal(360f, cam.orthographicSize);
 		Assert.Equal((1280, 720), (cam.targetTexture.width, cam.targetTexture.height));
+		Assert.False(rt.IsCreated());
 	}
 
 	[Fact]

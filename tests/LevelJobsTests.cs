@@ -31,7 +31,7 @@ public class LevelJobsTests {
 	[Fact]
 	public void ShotsCollectTheTrashAndTheLastPieceEndsTheGameIntoMenu() {
 		Host.NewScene();
-		World(64);
+		PlayerShoot shoot = World(64).GetComponent<PlayerShoot>();
 		LixoLife a = Level.Trash(84, 32), b = Level.Trash(190, 32);   // a next to the player: a shot hits it once
 		UILixoCounter c = Level.TrashCounter(1400, 32);
 		SpriteRenderer theEnd = GameObject.Find("TheEnd").GetComponent<SpriteRenderer>();
@@ -43,6 +43,7 @@ public class LevelJobsTests {
 		Host.Seconds(1.5f);
 		Assert.True(a == null);
 		Assert.Equal(("1", "/2", 0), (c.texto.text, c.texto2.text, ends));
+		shoot.fireRate = 60;   // shots every 2 frames: more hit b while it shrinks, and it counts once
 		Host.Seconds(1f);
 		Assert.Equal((2, 1, 0.5f), (c.currentLixo, ends, Time.timeScale));
 		Host.Seconds(4f);
@@ -283,8 +284,8 @@ public class LevelJobsTests {
 		Rigidbody2D body = rope.AddComponent<Rigidbody2D>();
 		rope.AddComponent<RopeGravity>().Scale = 5;
 		Host.Seconds(1f);
-		// 60 frames of force 5 over the 0.02 s steps: 6 units a second more.
-		Assert.InRange(plain.velocity.y - body.velocity.y, 5.8f, 6.01f);
+		// force 5 each 0.02 s step, whatever the frame rate (60 here): 5 units a second more.
+		Assert.InRange(plain.velocity.y - body.velocity.y, 4.8f, 5.01f);
 	}
 
 	[Fact]

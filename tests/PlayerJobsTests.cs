@@ -352,6 +352,11 @@ public class PlayerJobsTests {
 		Box("hazard", X(pc), Y(pc), 16, 8);
 		Host.Frame(2);
 		Assert.Equal("death", anim.currentState);
+		// past PlayerUI's reload (job 24): the respawn brings the states back
+		pc.GetComponent<PlayerUI>().StopAllCoroutines();
+		Time.timeScale = 1;
+		Host.Seconds(4.1f);
+		Assert.Equal("swimStand", anim.currentState);   // at the checkpoint, still swimming
 	}
 
 	// 22

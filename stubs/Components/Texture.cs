@@ -40,5 +40,6 @@ namespace UnityEngine {
 		}
 		public bool IsCreated() => created;
 		public bool Create() => created = true;
+		public void Release() => created = false;
 	}
 }
