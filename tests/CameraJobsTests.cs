@@ -16,6 +16,15 @@ public class CameraJobsTests {
 		return c;
 	}
 
+	/* The z, after a second, of a rig of T made 10 below its target's depth */
+	static float DepthAfterASecond<T>() where T : MonoBehaviour {
+		Transform deep = Level.Obj("Deep", null, 100, 100).transform;
+		deep.position += Vector3.forward * 10;
+		T rig = Rig<T>(deep);
+		Host.Seconds(1);
+		return rig.transform.position.z;
+	}
+
 	static void Near(float expected, float actual, float tolerance = 1) {
 		Assert.InRange(actual, expected - tolerance, expected + tolerance);
 	}
@@ -116,12 +125,7 @@ public class CameraJobsTests {
 		Assert.Equal(2000f, rig.MinX);
 		Assert.Equal(3000f, rig.MaxX);
 		Assert.Equal(540f, rig.transform.position.y);
-		// a rig 10 below its target's depth keeps that gap
-		Transform deep = Level.Obj("Deep", null, 100, 100).transform;
-		deep.position += Vector3.forward * 10;
-		CameraFollowTarget d = Rig<CameraFollowTarget>(deep);
-		Host.Seconds(1);
-		Assert.Equal(0f, d.transform.position.z);
+		Assert.Equal(0f, DepthAfterASecond<CameraFollowTarget>());   // a rig 10 below its target's depth keeps that gap
 	}
 
 	[Fact]
@@ -214,12 +218,7 @@ public class CameraJobsTests {
 		t.position = new Vector3(1500, 100, 0);
 		Host.Seconds(3);
 		Assert.Equal(new Vector3(1216, 180, 0), cf.transform.position);
-		// a rig 10 below its target's depth keeps that gap
-		Transform deep = Level.Obj("Deep", null, 100, 100).transform;
-		deep.position += Vector3.forward * 10;
-		CameraFollowTargetPhysics2 d = Rig<CameraFollowTargetPhysics2>(deep);
-		Host.Seconds(1);
-		Assert.Equal(0f, d.transform.position.z);
+		Assert.Equal(0f, DepthAfterASecond<CameraFollowTargetPhysics2>());   // a rig 10 below its target's depth keeps that gap
 	}
 
 	[Fact]
