@@ -62,7 +62,7 @@ public class CamShake : MonoBehaviour {
 		float sizeMultiplier = 1f;
 		// The screen height cancels out, so the orthographic size is half the requested height.
 		// For example, a height of 10 gives a size of 5.
-		float heightTeorico = (float)Screen.height / (float)newsize;
+		float heightTeorico = Screen.height / newsize;
 		sizeMultiplier *= heightTeorico;
 
 		cam.orthographicSize = (Screen.height / 2f) / sizeMultiplier;
@@ -93,9 +93,8 @@ public class CamShake : MonoBehaviour {
 		float dir = shakeParams [0];	
 		float force = shakeParams [1];
 		float duration = shakeParams [2];
-		// This converts the angle from degrees to radians.
-		float cos = Mathf.Cos(dir * 0.017453292f);
-		float sin = Mathf.Sin(dir * 0.017453292f);
+		float cos = Mathf.Cos(dir * Mathf.Deg2Rad);
+		float sin = Mathf.Sin(dir * Mathf.Deg2Rad);
 
 		Vector3 dest = new Vector3 (0, 0, 0);
 		dest.x = cos;
@@ -123,8 +122,8 @@ public class CamShake : MonoBehaviour {
 		float dir = shakeParams [0];	
 		float force = shakeParams [1];
 		float duration = shakeParams [2];
-		float cos = Mathf.Cos(dir * 0.017453292f);
-		float sin = Mathf.Sin(dir * 0.017453292f);
+		float cos = Mathf.Cos(dir * Mathf.Deg2Rad);
+		float sin = Mathf.Sin(dir * Mathf.Deg2Rad);
 
 		Vector3 dest = new Vector3 (0, 0, 0);
 		Vector3 dest2 = new Vector3 (0, 0, 0);

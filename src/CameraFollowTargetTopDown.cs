@@ -233,8 +233,8 @@ public class CameraFollowTargetTopDown : MonoBehaviour {
         // Width is rounded up so the clamp never lets an edge of the view show outside the area.
         float camSizeX  = Mathf.Ceil(camSizeY * cam.aspect);
 
-        Vector3 BottomLeftBorder=new Vector3(-(float)camSizeX / 2-LookAheadDistance, -(float)camSizeY / 2, 0);
-        Vector3 TopRightBorder  =new Vector3(+(float)camSizeX / 2+LookAheadDistance, +(float)camSizeY / 2, 0);
+        Vector3 BottomLeftBorder=new Vector3(-camSizeX / 2-LookAheadDistance, -camSizeY / 2, 0);
+        Vector3 TopRightBorder  =new Vector3(+camSizeX / 2+LookAheadDistance, +camSizeY / 2, 0);
         
         Vector3 _camMin = camPos+BottomLeftBorder;
         Vector3 _camMax = camPos+TopRightBorder;
@@ -242,23 +242,23 @@ public class CameraFollowTargetTopDown : MonoBehaviour {
         //Min
         if (_camMin.y < MinY)
         {
-            camPos.y = MinY + (float)camSizeY / 2;
+            camPos.y = MinY + camSizeY / 2;
         }else
         //Max
         if (_camMax.y > MaxY)
         {
-            camPos.y = MaxY - (float)camSizeY / 2;
+            camPos.y = MaxY - camSizeY / 2;
         }
 
         //Min
         if (_camMin.x < MinX)
         {
-            camPos.x = MinX + (float)camSizeX / 2+LookAheadDistance;
+            camPos.x = MinX + camSizeX / 2+LookAheadDistance;
         }else
         //Max
         if (_camMax.x > MaxX)
         {
-            camPos.x = MaxX - (float)camSizeX / 2-LookAheadDistance;
+            camPos.x = MaxX - camSizeX / 2-LookAheadDistance;
         }
     }
 
@@ -299,11 +299,11 @@ public class CameraFollowTargetTopDown : MonoBehaviour {
     {
         // ScreenSize and cameraScale keep their defaults here, so this box uses 1280x720 at scale
         // 4 unless they are changed.
-        _camMin.x = transform.position.x - ToleranceRegion * (float)ScreenSize.x / cameraScale;
-        _camMin.y = transform.position.y - ToleranceRegion * (float)ScreenSize.y / cameraScale;
+        _camMin.x = transform.position.x - ToleranceRegion * ScreenSize.x / cameraScale;
+        _camMin.y = transform.position.y - ToleranceRegion * ScreenSize.y / cameraScale;
 
-        _camMax.x = transform.position.x + ToleranceRegion * (float)ScreenSize.x / cameraScale;
-        _camMax.y = transform.position.y + ToleranceRegion * (float)ScreenSize.y / cameraScale;
+        _camMax.x = transform.position.x + ToleranceRegion * ScreenSize.x / cameraScale;
+        _camMax.y = transform.position.y + ToleranceRegion * ScreenSize.y / cameraScale;
 
         Vector3 bottomLeft = new Vector3(_camMin.x, _camMin.y, 0);
         Vector3 bottomRight = new Vector3(_camMax.x, _camMin.y, 0);
