@@ -22,7 +22,7 @@ public class CameraPlayerTarget : MonoBehaviour {
     private bool lastDirectionIsRight = true;
 
     /// <summary>
-    /// Holds the last numFiltrar samples for the moving average in Fílter.
+    /// Holds the last numFiltrar samples for the moving average in Filter.
     /// </summary>
     LinkedList<Vector3> last = new LinkedList<Vector3>();
 
@@ -131,7 +131,7 @@ public class CameraPlayerTarget : MonoBehaviour {
         // Influence only lasts one physics step; events must resend it to keep the nudge.
         camInfluence.x = camInfluence.y = 0;
     }
-    Vector3 Fílter(Vector3 p)
+    Vector3 Filter(Vector3 p)
     {
         Vector3 r = new Vector3(0, 0, 0);
         last.AddLast(p);

@@ -125,7 +125,7 @@ public class CameraPlayerTargetPhysics : MonoBehaviour {
     /// Mean of the last numFiltrar (50) inputs; the list is never empty at the division because p
     /// was just added.
     /// </summary>
-    Vector3 Fílter(Vector3 p){
+    Vector3 Filter(Vector3 p){
 		Vector3 media = new Vector3 (0,0,0);
 		
 		last.AddLast (p);

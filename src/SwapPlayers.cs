@@ -171,7 +171,7 @@ public class SwapPlayers : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reatìva o controle dos objetos passados por parâmetro.
+    /// Reativa o controle dos objetos passados por parâmetro.
     /// </summary>
     /// <param name="pc">Controlador da plataforma.</param>
     /// <param name="mc">Controlador do cursor.</param>
