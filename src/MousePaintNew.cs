@@ -562,8 +562,8 @@ public class MousePaintNew : MonoBehaviour {
                     DPEntity ent = ignoreEntities[i];
                     int x = (int)(ent.transform.position.x - this.transform.position.x - ent.originX);
                     int y = (int)(ent.transform.position.y - this.transform.position.y - ent.originY);
-                    Tools.DrawFillRectangle(this.paintTexture, (int)(ent.transform.position.x - this.transform.position.x - ent.originX), (int)(ent.transform.position.y - this.transform.position.y - ent.originY), ent.width, ent.height, Color.clear);
-                    Tools.DrawFillRectangle(this.mask, (int)(ent.transform.position.x - this.transform.position.x - ent.originX), (int)(ent.transform.position.y - this.transform.position.y - ent.originY), ent.width, ent.height, Color.clear);
+                    Tools.DrawFillRectangle(this.paintTexture, x, y, ent.width, ent.height, Color.clear);
+                    Tools.DrawFillRectangle(this.mask, x, y, ent.width, ent.height, Color.clear);
                     for (int j = 0; j < NumAdditionalMask; j++) {
                         Tools.DrawFillRectangle(this.masks[j], reverseMask[j] ? paintTexture.width - x - ent.width : x, reverseMaskV[j] ? paintTexture.height - y - ent.height : y, ent.width, ent.height, Color.clear);
                     }

@@ -48,8 +48,7 @@ public class DPSoundManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                DPSoundManager tmp = FindObjectOfType<DPSoundManager>();
-                _instance = tmp;
+                _instance = FindObjectOfType<DPSoundManager>();
                 if (_instance == null)
                 {
                     Debug.Log("Adicione o DPSoundManager à cena.");
