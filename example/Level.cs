@@ -1,4 +1,4 @@
-// The level of the start, built in code as a Unity scene would hold it: GameObjects, their children
+// The example level, built in code as a Unity scene would hold it: GameObjects, their children
 // (named as the scripts look them up) and their components with the inspector's fields set before
 // Awake (an object is built inactive, then activated). Art and sound are blank placeholders.
 // One method a part, each returning what it built; Build() makes the whole level. Tests reuse them.

@@ -1,4 +1,4 @@
-// The run of the start: builds the level of Level.cs on the stand-in's loop and plays it as a player
+// The example run: builds the level of Level.cs on the stand-in's loop and plays it as a player
 // would (walk right, jump, shoot every piece of trash, paint a stroke with the mouse, swim) until the
 // end of the game loads "menu". It prints each event as the game raises it, and once a second where
 // the player and the camera are.

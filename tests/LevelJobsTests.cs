@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 33 to 46: the level's objects, the menus and the sound, in scenes of Level's parts.
+// The level's objects, the menus and the sound, in scenes of Level's parts.
 public class LevelJobsTests {
 	/* The services, the camera rig and the player standing at x on the floor (top at y 32) */
 	static PlatformController World(float x) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 47 to 50: the first commit's own libraries, called as their callers call them.
+// The game's own libraries (FuzzyIA, HuMoments, PriorityQueue, Polygon), called as their callers call them.
 public class LibraryTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The player jobs (JOBS.md 14-27) on the level of example/Level.cs: "Player" with all its scripts lands at (64, 32) on
+// The player's scripts on the level of example/Level.cs: "Player" with all its scripts lands at (64, 32) on
 // the floor (top y 32), the checkpoint stands at 112, water from x 720. cInput's default keys: arrows, Jump = Space,
 // Use = X, Action = Mouse0, Change = Tab.
 public class PlayerJobsTests {
@@ -202,7 +202,7 @@ public class PlayerJobsTests {
 		Assert.Equal((2, 8), (hits, life.HitPointsCurrent));
 		Host.Release(R);
 		Box("hazard", X(pc), Y(pc), 16, 8);
-		Host.Frame(10);   // still on the hazard: one death (PlayerUI's death sequence now runs, see job 24)
+		Host.Frame(10);   // still on the hazard: one death (PlayerUI's death sequence now runs)
 		Assert.Equal((1, 9), (deaths, life.LifeCurrent));
 		Assert.True(pc.Trava);
 	}
@@ -237,7 +237,7 @@ public class PlayerJobsTests {
 		Host.Release(R);
 		Assert.Equal("Checkpoint", cp.savedCheckpoint.name);
 		Assert.True(enter == 1 && stay > 0 && exit == 1);
-		pc.GetComponent<PlayerLife>().PlayerDeathTouch();   // as PlayerDieOnPaintover kills (job 19)
+		pc.GetComponent<PlayerLife>().PlayerDeathTouch();   // as PlayerDieOnPaintover kills
 		Host.Seconds(3.9f);
 		Assert.True(pc.Trava && X(pc) > 150);
 		Host.Seconds(0.2f);
@@ -352,7 +352,7 @@ public class PlayerJobsTests {
 		Box("hazard", X(pc), Y(pc), 16, 8);
 		Host.Frame(2);
 		Assert.Equal("death", anim.currentState);
-		// past PlayerUI's reload (job 24): the respawn brings the states back
+		// past PlayerUI's reload: the respawn brings the states back
 		pc.GetComponent<PlayerUI>().StopAllCoroutines();
 		Time.timeScale = 1;
 		Host.Seconds(4.1f);
