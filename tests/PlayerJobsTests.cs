@@ -54,7 +54,6 @@ public class PlayerJobsTests {
 		return pc.transform.Find(path).GetComponent<ParticleSystem>();
 	}
 
-	// 14
 	[Fact]
 	public void WalksJumpsLandsAndSwimsThroughTheLevel() {
 		Host.NewScene();
@@ -84,7 +83,6 @@ public class PlayerJobsTests {
 		Assert.Equal(y, Y(pc));
 	}
 
-	// 15
 	[Fact]
 	public void UseAttacksOnTheFacingSideLungesAndChainsTheCombo() {
 		Host.NewScene();
@@ -132,7 +130,6 @@ public class PlayerJobsTests {
 		Assert.Equal(2, attacks);
 	}
 
-	// 16
 	[Fact]
 	public void UseShootsAPooledBulletThatFliesAndIsRecycled() {
 		Host.NewScene();
@@ -180,7 +177,6 @@ public class PlayerJobsTests {
 		Assert.Equal(Color.red, pc.GetComponent<PlayerUI>().attackBar.transform.Find("Fill Area/Fill").GetComponent<Image>().color);
 	}
 
-	// 17
 	[Fact]
 	public void AnEnemyHurtsAndKnocksBackOncePerCooldownAndAHazardKills() {
 		Host.NewScene();
@@ -222,7 +218,6 @@ public class PlayerJobsTests {
 		Assert.True(pc.Trava);
 	}
 
-	// 18
 	[Fact]
 	public void TouchingTheCheckpointSavesItAndTheRespawnPutsThePlayerThere() {
 		Host.NewScene();
@@ -251,7 +246,6 @@ public class PlayerJobsTests {
 		Assert.Equal(("desativo", "ativo"), (a.currentState, b.currentState));
 	}
 
-	// 19
 	static void Stroke(float x0, float x1, float y) {
 		Host.MousePosition = Level.ToScreen(x0, y);
 		Host.Frame(2);
@@ -282,7 +276,6 @@ public class PlayerJobsTests {
 		Assert.Equal(2, deaths);
 	}
 
-	// 20
 	[Fact]
 	public void LandingOnAStompHitboxBouncesHigherWithJumpHeldAndHigherOnACoil() {
 		Host.NewScene();
@@ -311,7 +304,6 @@ public class PlayerJobsTests {
 		Assert.InRange(top, 160, 180);
 	}
 
-	// 21
 	[Fact]
 	public void TheAnimatorStateFollowsThePlayerWithStretchAndSquash() {
 		Host.NewScene();
@@ -359,7 +351,6 @@ public class PlayerJobsTests {
 		Assert.Equal("swimStand", anim.currentState);   // at the checkpoint, still swimming
 	}
 
-	// 22
 	[Fact]
 	public void PlayerInvertSpriteMirrorsTheSpriteToTheFacing() {
 		Host.NewScene();
@@ -378,7 +369,6 @@ public class PlayerJobsTests {
 		Assert.Equal(Vector3.one, sprite.localScale);
 	}
 
-	// 23
 	[Fact]
 	public void JumpsAndShotsPlayTheirSoundsThroughTheSfxManager() {
 		Host.NewScene();
@@ -392,7 +382,6 @@ public class PlayerJobsTests {
 		Assert.Contains(voices.SelectMany(v => v.played).Last().name, new[] { "sound17", "sound18", "sound19" });
 	}
 
-	// 24
 	[Fact]
 	public void HitsHideLifeIconsAndDeathSlowsFlashesFadesAndReloadsFaseBase() {
 		Host.NewScene();
@@ -418,7 +407,6 @@ public class PlayerJobsTests {
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// 25
 	[Fact]
 	public void PlayerMetricsCalcShowsTheLastJumpInItsLabel() {
 		Host.NewScene();
@@ -432,7 +420,6 @@ public class PlayerJobsTests {
 		Assert.EndsWith("\nAltura Maxima:" + (top - 32) + "\nDistancia do pulo:0", label);
 	}
 
-	// 26
 	[Fact]
 	public void WalkParticlesEmitForWalkJumpLandingSlideWallJumpAndWater() {
 		Host.NewScene();
@@ -463,7 +450,6 @@ public class PlayerJobsTests {
 		Assert.True(Particles(pc, "ParticleSwim").enableEmission);
 	}
 
-	// 27
 	[Fact]
 	public void SwapPlayersSwitchesPlayerAndModeAndPauseLocksBoth() {
 		Host.NewScene();
